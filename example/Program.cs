@@ -39,7 +39,6 @@ public static class Program
 
     static void Main(string[] args)
     {
-        // The screen size is the first argument.
         string[] size = (args.FirstOrDefault() ?? "1104x621").Split('x');
         Screen.width = int.Parse(size[0]);
         Screen.height = int.Parse(size[1]);

@@ -14,12 +14,14 @@ public class MainMenu : MonoBehaviour
 
     float native_width;
     float native_height;
-    float SW = Screen.width;
-    float SH = Screen.height;
+    float SW;
+    float SH;
 
 
     void Start()
     {
+        SW = Screen.width;
+        SH = Screen.height;
         // All rectangles below use this 2208x1242 reference layout, and OnGUI scales them to the
         // real screen.
         native_width = 2208;

@@ -34,7 +34,11 @@ public class GameObject : Object
 
     public T AddComponent<T>() where T : Component, new()
     {
-        T component = new T { gameObject = this, name = name };
+        Screen.building = true;
+        T component = new T();
+        Screen.building = false;
+        component.gameObject = this;
+        component.name = name;
         components.Add(component);
         return component;
     }
@@ -152,7 +156,11 @@ public static class GUI
 
 public static class Screen
 {
-    public static int width = 1104, height = 621;
+    internal static bool building;
+    static int w = 1104, h = 621;
+    public static int width { get => Read(w); set => w = value; }
+    public static int height { get => Read(h); set => h = value; }
+    static int Read(int value) => building ? throw new InvalidOperationException("Screen is read in a constructor") : value;
     public static bool lockCursor;
 }
 
