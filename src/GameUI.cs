@@ -53,7 +53,6 @@ public class GameUI : MonoBehaviour
 
                 if (player)
                 {
-                    WeaponController weapon = player.GetComponent<WeaponController>();
                     // Re-enabled on every pass in play mode, undoing the pause and game-over
                     // states.
                     player.Active = true;
