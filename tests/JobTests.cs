@@ -1,4 +1,4 @@
-// A test a job, through the start's scene setups, and the rules the jobs rest on. Clicks are on a 1104x621 screen.
+// The jobs and the rules they rest on, run through the start's scene setups. Clicks are on a 1104x621 screen.
 using System.IO;
 using System.Linq;
 using UnityEngine;
